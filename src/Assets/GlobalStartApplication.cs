@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class StartApplication : MonoBehaviour
+{
+    void Start()
+    {
+        Global.StartApplication();
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class IsFreeAddition : MonoBehaviour {
+    void Start() {
+        gameObject.SetActive( !Global.isMillAddition );
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class IsMillAddition : MonoBehaviour {
+    void Start() {
+        gameObject.SetActive( Global.isMillAddition );
+    }
+}
