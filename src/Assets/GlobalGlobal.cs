@@ -161,7 +161,7 @@ public class Global
 
     #region GoogleAnalytics
 
-    public static void LogEvent(string cat, string action, string label, long value)
+    public static void LogEvent(string cat, string action, string label, long value = 0)
     {
         if (GoogleAnalyticsV3.instance != null)
         {

@@ -68,7 +68,7 @@ public class Track : MonoBehaviour
     {
         WayPoint.CreateBiDirectionalLinks();
         MidWayPoint = WayPoint.GetRandomWayPoint();
-        while (StartWaypoint.WayPointsList.Contains(MidWayPoint))
+        while (StartWaypoint.WayPointsList.Contains(MidWayPoint) || !WaypointIsInRange(MidWayPoint))
         {
             MidWayPoint = WayPoint.GetRandomWayPoint();
         }
@@ -151,6 +151,26 @@ public class Track : MonoBehaviour
 
         timeTillForceEnd = 0f;
         Message.Instance.SetMessage(string.Empty);
+
+        while (!GenerateRandomTrack())
+        {
+        }
+        SpawnCar(Global.theCarManager.GetCarByID(Global.PlayerData.CurrentCar)).AddComponent<PlayerController>();
+        for (int i = 1; i < Details.AmountOfCarsInRace; i++)
+        {
+            SpawnCar(Global.theCarManager.GetRandomCarByClass(Details.RaceClass)).AddComponent<CarAI>();
+        }
+        Global.theCarManager.HavePlayedCar(PlayerController.TheCar);
+    }
+
+    GameObject SpawnCar(GameObject prefab)
+    {
+        GameObject car = Instantiate(prefab);
+        Car theCar = car.GetComponent<Car>();
+        RegisterCar(theCar);
+        car.transform.position = GetStartPosition(theCar);
+        car.transform.rotation = GetStartRotation(theCar);
+        return car;
     }
 
     public void StartCountDown()

@@ -38,7 +38,7 @@ public class CarAI : MonoBehaviour {
 
     private void NextWaypoint() {
         _theCar.WaypointsPassed++;
-        _newWaypoint = Global.ApplyGaussianRandomnessToLocation( _theTrack.GetNextWayPoint( _theCar.WaypointsPassed ), 6f );
+        _newWaypoint = Global.ApplyGaussianRandomnessToLocation( _theTrack.GetNextWayPoint( (int)_theCar.WaypointsPassed ), 6f );
         if ( _theTrack.HasReachedFinish( _theCar ) ) {
             _finishedRace = true;
             _theTrack.RegisterCarFinishedRace( _theCar );
@@ -80,7 +80,7 @@ public class CarAI : MonoBehaviour {
 
         if ( _theTrack == null ) {
             _theTrack = Track.TrackManager;
-            _newWaypoint = _theTrack.GetNextWayPoint( _theCar.WaypointsPassed );
+            _newWaypoint = _theTrack.GetNextWayPoint( (int)_theCar.WaypointsPassed );
             return;
         }
         if ( _theControls != null ) {

@@ -82,8 +82,8 @@ public class CarControls : MonoBehaviour {
     }
 
     public void ReRightCar() {
-        _transform.position = Track.TrackManager.GetNextWayPoint( _theCar.WaypointsPassed - 1 ) + new Vector3( 0f, 1f, 0f );
-        _transform.eulerAngles = new Vector3( 0f, Helper.CalculateYAngleToFace( _transform.position, Track.TrackManager.GetNextWayPoint( _theCar.WaypointsPassed ) ), 0f );
+        _transform.position = Track.TrackManager.GetNextWayPoint( (int)_theCar.WaypointsPassed - 1 ) + new Vector3( 0f, 1f, 0f );
+        _transform.eulerAngles = new Vector3( 0f, Helper.CalculateYAngleToFace( _transform.position, Track.TrackManager.GetNextWayPoint( (int)_theCar.WaypointsPassed ) ), 0f );
     }
 
     private void RotateBodyX( float amount ) {

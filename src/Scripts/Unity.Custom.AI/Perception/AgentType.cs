@@ -1,0 +1,6 @@
+namespace Unity.Custom.AI.Perception
+{
+	public enum AgentType
+	{
+	}
+}

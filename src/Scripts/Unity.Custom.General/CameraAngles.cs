@@ -1,0 +1,7 @@
+namespace Unity.Custom.General
+{
+	public enum CameraAngles
+	{
+		Both
+	}
+}
