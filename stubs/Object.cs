@@ -102,7 +102,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
                 {
-                    if ((field.Attributes & FieldAttributes.NotSerialized) == 0)
+                    if (!field.IsDefined(typeof(NonSerializedAttribute)))
                     {
                         field.SetValue(copy, CopyValue(field.GetValue(original), copies));
                     }
