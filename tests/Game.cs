@@ -5,7 +5,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Starts the game once as the example does, with player data in a file of the tests' own.
+// Starts the game once as the example does, with player data in a file of the tests' own;
+// each test then begins in an empty level with fresh player data.
 static class Game
 {
     public const float FrameTime = 0.02f;
@@ -19,8 +20,8 @@ static class Game
             Global.PlayerDataFilename = Path.Combine(Path.GetTempPath(), "BlockyRacerTests" + Environment.ProcessId + ".xml");
             File.Delete(Global.PlayerDataFilename);
             Scenes.Start();
-            Frames(2);
         }
+        Load(0);
         Global.PlayerData = new PersistentPlayerData();
     }
 
