@@ -49,7 +49,7 @@ namespace UnityEngine
             get { return new Vector3(0f, 0f, 0f); }
         }
 
-        public float magnitude
+        internal float magnitude
         {
             get { return (float)Math.Sqrt(x * x + y * y + z * z); }
         }
@@ -65,12 +65,12 @@ namespace UnityEngine
             return (a - b).magnitude;
         }
 
-        public static float Dot(Vector3 a, Vector3 b)
+        internal static float Dot(Vector3 a, Vector3 b)
         {
             return a.x * b.x + a.y * b.y + a.z * b.z;
         }
 
-        public static Vector3 Cross(Vector3 a, Vector3 b)
+        internal static Vector3 Cross(Vector3 a, Vector3 b)
         {
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         }
@@ -147,7 +147,7 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public static Quaternion identity
+        internal static Quaternion identity
         {
             get { return new Quaternion(0f, 0f, 0f, 1f); }
         }
@@ -192,7 +192,7 @@ namespace UnityEngine
             return degrees < 0f ? degrees + 360f : degrees;
         }
 
-        public static Quaternion Inverse(Quaternion q)
+        internal static Quaternion Inverse(Quaternion q)
         {
             return new Quaternion(-q.x, -q.y, -q.z, q.w);
         }

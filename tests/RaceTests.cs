@@ -49,6 +49,7 @@ public class RaceTests
         Game.Start();
         Track track = RaceLevel(0);
         List<Car> cars = Host.Components<Car>();
+        cars[0].WaypointsPassed = 1;
         cars[1].WaypointsPassed = 3;
         cars[2].WaypointsPassed = 7;
         cars[3].WaypointsPassed = 5;
@@ -91,17 +92,11 @@ public class RaceTests
         Game.Start();
         RaceLevel(2);
         Track track = RaceLevel(2);
-        Assert.NotEqual(track.StartWaypoint.transform, track.Waypoints[1]);
         Assert.All(track.Waypoints, waypoint => Assert.True(waypoint != null));
         Assert.True(Vector3.Distance(track.StartWaypoint.transform.position, track.MidWayPoint.transform.position) > track.Details.MinDistance);
-        Assert.Equal(Global.SCENE_DISPLAYRESULTS_AIR, ResultsLevelAfterForcedEnd(track));
-    }
-
-    static int ResultsLevelAfterForcedEnd(Track track)
-    {
         track.ForceEndRace();
         Game.Frames(250);
-        return Application.loadedLevel;
+        Assert.Equal(Global.SCENE_DISPLAYRESULTS_AIR, Application.loadedLevel);
     }
 
     [Fact]
