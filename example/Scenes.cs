@@ -201,7 +201,8 @@ public static class Scenes
         Console.WriteLine("Results of " + results.Details.Description + ": position " + (results.PlayerPosition + 1) + " of " + results.CarOrder.Count + ", race time " + results.RaceTime.ToString("0.00") + " s");
         foreach (Car car in results.CarOrder)
         {
-            Console.WriteLine("  car " + car.ID + (results.CarOrder.IndexOf(car) == results.PlayerPosition ? " (you)" : string.Empty) + " finished at " + car.FinishingTime.ToString("0.00") + " s");
+            string finish = car.FinishingTime > 0f ? "finished at " + car.FinishingTime.ToString("0.00") + " s" : "stopped when the race was ended";
+            Console.WriteLine("  car " + car.ID + (results.CarOrder.IndexOf(car) == results.PlayerPosition ? " (you) " : " ") + finish);
         }
     }
 }
