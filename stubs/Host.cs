@@ -74,7 +74,7 @@ namespace UnityEngine
         public static List<T> Components<T>()
         {
             List<T> found = new List<T>();
-            foreach (GameObject gameObject in scene.ToArray())
+            foreach (GameObject gameObject in scene)
             {
                 if (gameObject.activeInHierarchy)
                 {
