@@ -27,6 +27,7 @@ static class Program
             if (words[0] == "key")
             {
                 Host.Key(Enum.Parse<KeyCode>(words[1]));
+                Step();
             }
             else if (words[0] == "wait")
             {
@@ -51,9 +52,7 @@ static class Program
     // One frame; when it loads a level, one more, so that the new level has started.
     static void Step()
     {
-        int level = Application.loadedLevel;
-        Host.Frame(FrameTime);
-        if (Application.loadedLevel != level)
+        if (Host.Frame(FrameTime))
         {
             Host.Frame(FrameTime);
         }

@@ -84,29 +84,39 @@ namespace UnityEngine
             return found;
         }
 
-        // One frame: Start for each behaviour not yet started, then FixedUpdate and Update;
-        // keys and axes are let go, and a level asked for is loaded at the end.
-        public static void Frame(float deltaTime)
+        // One frame: Start for each behaviour not yet started, those that a Start makes included,
+        // then FixedUpdate and Update; keys and axes are let go, and a level asked for is loaded
+        // at the end. Tells whether it loaded a level.
+        public static bool Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
             Time.fixedDeltaTime = deltaTime;
-            List<MonoBehaviour> behaviours = Components<MonoBehaviour>();
-            foreach (string message in new[] { "Start", "FixedUpdate", "Update" })
+            List<MonoBehaviour> behaviours;
+            while ((behaviours = Components<MonoBehaviour>()).Exists(behaviour => !behaviour.started && !behaviour.destroyed))
             {
-                foreach (MonoBehaviour behaviour in behaviours)
-                {
-                    if (!behaviour.destroyed && behaviour.gameObject.activeInHierarchy && behaviour.started == (message != "Start"))
-                    {
-                        behaviour.started = true;
-                        Send(behaviour, message);
-                    }
-                }
+                Send(behaviours, "Start");
             }
+            Send(behaviours, "FixedUpdate");
+            Send(behaviours, "Update");
             keys.Clear();
             axes.Clear();
-            if (pendingLevel >= 0)
+            if (pendingLevel < 0)
             {
-                LoadLevel();
+                return false;
+            }
+            LoadLevel();
+            return true;
+        }
+
+        static void Send(List<MonoBehaviour> behaviours, string message)
+        {
+            foreach (MonoBehaviour behaviour in behaviours)
+            {
+                if (!behaviour.destroyed && behaviour.gameObject.activeInHierarchy && behaviour.started == (message != "Start"))
+                {
+                    behaviour.started = true;
+                    Send(behaviour, message);
+                }
             }
         }
 
