@@ -190,6 +190,27 @@ public class WayPointTests
     }
 
     [Fact]
+    public void TwoSearchesUpdatedInTurnsEachReachTheirOwnTarget()
+    {
+        WayPoint left = Point(-10f, 0f), right = Point(10f, 0f);
+        WayPoint start = Point(0f, 0f, left, right);
+        PathFinder toLeft = new PathFinder(), toRight = new PathFinder();
+        toLeft.StartSearch(start, left);
+        toRight.StartSearch(start, right);
+        while (!toLeft.PathFound || !toRight.PathFound)
+        {
+            toLeft.Update();
+            toRight.Update();
+        }
+        Assert.Equal(new[] { start, left }, toLeft.ThePath.WayPoints);
+        Assert.Equal(new[] { start, right }, toRight.ThePath.WayPoints);
+        foreach (WayPoint point in new[] { left, right, start })
+        {
+            Object.Destroy(point.gameObject);
+        }
+    }
+
+    [Fact]
     public void RemoveLinkDropsItsLinksInAFrame()
     {
         WayPoint linked = Point(0f, 0f), point = Point(1f, 0f, linked);
@@ -208,6 +229,25 @@ public class GeneralTests
     {
         Assert.True(Helper.IsWithinFieldOfView(350f, 10f, 45f));
         Assert.False(Helper.IsWithinFieldOfView(350f, 180f, 45f));
+    }
+
+    [Fact]
+    public void WrappingAnAngleKeepsItsDirection()
+    {
+        Assert.Equal(-Mathf.PI / 2, Helper.WrapRadians(Mathf.PI * 1.5f), 4);
+        Assert.Equal(Mathf.PI / 2, Helper.WrapRadians(-Mathf.PI * 1.5f), 4);
+    }
+
+    [Fact]
+    public void AHalfChanceIsSometimesTrueAndSometimesFalse()
+    {
+        List<bool> draws = new List<bool>();
+        for (int i = 0; i < 200; i++)
+        {
+            draws.Add(Helper.PercentageChance(50));
+        }
+        Assert.Contains(true, draws);
+        Assert.Contains(false, draws);
     }
 
     [Fact]

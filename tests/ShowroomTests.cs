@@ -1,4 +1,6 @@
 using System;
+using GooglePlayGames;
+using Unity.Custom.General;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +17,7 @@ public class ShowroomTests
     {
         Game.Start();
         Global.PlayerData.CarsPlayed.Add(1);
+        Global.PlayerData.CarsUnlocked.AddRange(new[] { 0, 2, 3 });
         DisplayCurrentCar showroom = Showroom();
         Assert.Equal("Select Car", showroom.PriceText.text);
         showroom.Next();
@@ -22,7 +25,12 @@ public class ShowroomTests
         Assert.Equal(4.5f / CarManager.MaxStearing, showroom.SteeringBar.fillAmount, 3);
         Assert.Equal("Unlock for $1500 Coins", showroom.PriceText.text);
 
+        GoogleServices.Start();
+        Global.isMillAddition = true;
         showroom.SelectCar();
+        Global.isMillAddition = false;
+        GoogleServices.End();
+        Assert.True(PlayGamesPlatform.Instance.Progress.ContainsKey(Global.Achivement_FullHouse));
         Host.Key(KeyCode.Escape);
         Game.Frames(10);
         Assert.InRange(Global.PlayerData.Coins, 501, 1999);
@@ -82,6 +90,15 @@ public class ShowroomTests
         showroom.SelectCar();
         Game.Frames(2);
         Assert.Equal(2000 + Global.AdWatchValue, Global.PlayerData.Coins);
+
+        Global.PlayerData.CarsPlayed.Add(0);
+        showroom.SelectCar();
+        showroom.OnShowAd();
+        Game.Frames(200);
+        showroom.SelectCar();
+        Game.Frames(2);
+        Assert.Equal(1500 + 2 * Global.AdWatchValue, Global.PlayerData.Coins);
+        Assert.Contains(0, Global.PlayerData.CarsUnlocked);
     }
 }
 

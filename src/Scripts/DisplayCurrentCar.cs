@@ -141,7 +141,7 @@ public class DisplayCurrentCar : MonoBehaviour {
 
                 Global.LogAchievment( Global.Achivement_OffToAGoodStart );
 
-                if ( Global.PlayerData.CarsUnlocked.Count == Global.theCarManager.AllCars.Count ) {
+                if ( Global.PlayerData.CarsUnlocked.Count + 1 == Global.theCarManager.AllCars.Count ) {
                     Global.LogAchievment( Global.Achivement_FullHouse );
                 }
 
@@ -186,7 +186,7 @@ public class DisplayCurrentCar : MonoBehaviour {
 
     void Update() {
 
-        if ( Global.AddWatched ) {
+        if ( Global.AddWatched && !SpendingCoins ) {
             CoinSpendInteval = CoinSpendRate;
             SpendingCoins = true;
             CoinBubbles.emit = true;

@@ -9,7 +9,7 @@ namespace Unity.Custom.General
 
         public static bool PercentageChance(int change)
         {
-            return UnityEngine.Random.Range(1, 100 / change) == 1;
+            return UnityEngine.Random.Range(0, 100 / change) == 0;
         }
 			
 		public static double RandomNormal()
@@ -136,13 +136,11 @@ namespace Unity.Custom.General
 			if (radAngle > System.Math.PI)
 			{
 				radAngle = radAngle - UnityEngine.Mathf.PI * 2;
-				radAngle = -1 * radAngle;
 			}
 
 			if (radAngle < -System.Math.PI)
 			{
 				radAngle = radAngle + UnityEngine.Mathf.PI * 2;
-				radAngle = -1 * radAngle;
 			}
 
 			return radAngle;

@@ -11,9 +11,11 @@ namespace Unity.Custom.WayPoints
 
 		private List<WayPoint> waypoints;
 		private int currentCost;
+		private WayPoint target;
 
-		public Path (WayPoint start)
+		public Path (WayPoint start, WayPoint target)
 		{
+			this.target = target;
 			waypoints = new List<WayPoint>();
 			waypoints.Add(start);
 			currentCost = 0;
@@ -22,6 +24,7 @@ namespace Unity.Custom.WayPoints
 		public Path(Path path, WayPoint nextNode)
 		{
             waypoints = new List<WayPoint>(path.WayPoints);
+            target = path.target;
             currentCost = path.CurrentCost + PathFinder.CalculateCost(waypoints.Last(), nextNode);
             waypoints.Add(nextNode);
 		}
@@ -46,7 +49,7 @@ namespace Unity.Custom.WayPoints
         {
             get
             {
-				return CurrentCost + (int)(PathFinder.CalculateCost (waypoints.Last (), PathFinder.TargetWayPoint) * HeuristicWeight);
+				return CurrentCost + (int)(PathFinder.CalculateCost (waypoints.Last (), target) * HeuristicWeight);
             }
         }
 

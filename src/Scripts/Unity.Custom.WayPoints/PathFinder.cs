@@ -7,7 +7,7 @@ namespace Unity.Custom.WayPoints
 {
 	public class PathFinder 
 	{
-		public static WayPoint TargetWayPoint;
+		public WayPoint TargetWayPoint;
         public List<WayPoint> ExceptionList;
 
         float time;
@@ -93,7 +93,7 @@ namespace Unity.Custom.WayPoints
             closeList = new List<WayPoint>();
             pathFound = false;
             TargetWayPoint = target;
-            openList.Add(new Path(start));
+            openList.Add(new Path(start, target));
             time = 0;
         }
 
