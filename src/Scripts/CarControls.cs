@@ -160,12 +160,10 @@ public class CarControls : MonoBehaviour {
     }
 
     private bool HasCrashed() {
-        bool retVal;
         float zWeight = _transform.localEulerAngles.z;
         float xWeight = _transform.localEulerAngles.x;
-        retVal = ( ( !IsWithinAngle( zWeight, 90f ) ) ||
+        return ( ( !IsWithinAngle( zWeight, 90f ) ) ||
                 ( !IsWithinAngle( xWeight, 15f ) ) );
-        return retVal;
     }
 
     void FixedUpdate() {
@@ -177,14 +175,14 @@ public class CarControls : MonoBehaviour {
                 if ( Accelerator > 0 ) {
                     _speed = Mathf.Clamp( _speed + ( _accelaration ), 0f, _topspeed );
                 } else {
-                    _speed = ( float )( _speed * 0.9f );
+                    _speed = _speed * 0.9f;
                 }
                 if ( _theCar.Class == CarClass.Air ) {
                     RotateBodyZ( -_currentStearing );
                 } else {
                     RotateBodyZ( _currentStearing );
                 }
-                _currentStearing = ( float )( _currentStearing * 0.9f );
+                _currentStearing = _currentStearing * 0.9f;
 
                 ResetBody();
                 _rigidBoby.MovePosition( _transform.position + ( _transform.forward * ( _speed * Time.fixedDeltaTime ) ) );

@@ -238,9 +238,7 @@ public class Global
 
     public static PersistentPlayerData LoadFromCloud()
     {
-        PersistentPlayerData LoadedData = null;
-
-        return LoadedData;
+        return null;
     }
 
     public static void RemoveDuplicateCarsInPlayerData()
@@ -277,8 +275,7 @@ public class Global
                 XmlSerializer xml = new XmlSerializer(typeof(PersistentPlayerData));
 
                 TextReader reader = new StreamReader(PlayerDataFilename);
-                object obj = xml.Deserialize(reader);
-                PlayerData = (PersistentPlayerData)obj;
+                PlayerData = (PersistentPlayerData)xml.Deserialize(reader);
                 reader.Close();
             }
             else

@@ -23,13 +23,9 @@ public class Track : MonoBehaviour
 
     public float RotateWaypointAngle(int currentWP)
     {
-        float gotoAngle;
-
         Vector2 from = Helper.ConvertPositionTo2D(Waypoints[GetCurrentWaypointIndex(currentWP + 1)].transform.position) - Helper.ConvertPositionTo2D(Waypoints[GetCurrentWaypointIndex(currentWP)].transform.position);
 
-        gotoAngle = Helper.CalculateRotationFromDirectionVector(from);
-
-        return gotoAngle * 57.29578f;
+        return Helper.CalculateRotationFromDirectionVector(from) * Mathf.Rad2Deg;
     }
     #endregion
 
@@ -223,16 +219,12 @@ public class Track : MonoBehaviour
 
     public Vector3 GetNextWayPoint(int waypointsPassed)
     {
-        Vector3 position = Waypoints[GetCurrentWaypointIndex(waypointsPassed)].position;
-
-        return position;
+        return Waypoints[GetCurrentWaypointIndex(waypointsPassed)].position;
     }
 
     public Transform GetNextWayPointTransform(int waypointsPassed)
     {
-        Transform wayTransform = Waypoints[GetCurrentWaypointIndex(waypointsPassed)];
-
-        return wayTransform;
+        return Waypoints[GetCurrentWaypointIndex(waypointsPassed)];
     }
 
     int GetCurrentWaypointIndex(int waypointsPassed)
@@ -294,8 +286,7 @@ public class Track : MonoBehaviour
         {
             if (AllCars.Contains(thecar))
             {
-                int pos1 = AllCars.IndexOf(thecar) + 1;
-                position = FinishOrder.Count + pos1;
+                position = FinishOrder.Count + AllCars.IndexOf(thecar) + 1;
             }
             else
             {

@@ -14,7 +14,7 @@ namespace Unity.Custom.General
 			
 		public static double RandomNormal()
 		{  
-		    var r = new System.Random((int)System.BitConverter.ToInt32(Guid.NewGuid().ToByteArray(), 0));                                    
+		    var r = new System.Random(System.BitConverter.ToInt32(Guid.NewGuid().ToByteArray(), 0));                                    
 		    return r.NextDouble();
 		}
 
@@ -93,14 +93,14 @@ namespace Unity.Custom.General
 
 		public static Vector2 CalculateDirectionVectorFromRotation(float rotation, float distance){
 			//First get a direction vector from the rotation of the obsticle
-			Vector2 direction = new Vector2 ((float)Math.Sin((double)rotation), (float)Math.Cos(rotation));
+			Vector2 direction = new Vector2 ((float)Math.Sin(rotation), (float)Math.Cos(rotation));
 			//Multiply with distance, so the far point of the cone is far enough away
 			direction = distance * direction;
 			return direction;
 		}
 
 		public static float CalculateRotationFromDirectionVector(Vector2 direction){
-			return (float)Math.Atan2((double)direction.x, (double)direction.y);
+			return (float)Math.Atan2(direction.x, direction.y);
 		}
 
 		public static float CalculateYAngleToFace(Vector3 obj, Vector3 target)
